@@ -22,32 +22,26 @@ foreach ((string pos, int quantity) in new[] { ("1", 240), ("2", 75) }) {
 Console.WriteLine("\n3. Scroll views at (40, 300), 400 x 200, with eight 185 x 40 rows 5 apart");
 Scrollview view = null;
 foreach (string align in new[] { "left", "center", "right" }) {
-    view = Scene.ScrollView("vertical", new Vector3(40.0f, 300.0f, 0.0f), align);
-    view.Init(400.0f, 200.0f);
-    view.gameObject.SendMessage("Start");
-    view.Reset();
+    view = Scene.RankedDiagramView(align, 8);
     string rows = "";
-    for (int i = 1; i <= 8; i++) {
-        RankedDiagramRowPrefab row = Scene.Row(align);
-        row.Init(i.ToString(), 10 * i);
-        view.AddItem(row.gameObject);
-        rows += " " + row.transform.position;
+    for (int i = 0; i < view.transform.childCount; i++) {
+        rows += " " + view.transform.GetChild(i).position;
     }
     Console.WriteLine(align + " aligned, rows at" + rows);
 }
 
-Console.WriteLine("\n4. Drags on the right aligned view (touches in screen pixels, at layout (240, 290) inside it)");
-Drag(view, 240.0f, 290.0f, 100.0f, "up 100");
-Drag(view, 240.0f, 290.0f, 100.0f, "up 100 more, past the end");
-Drag(view, 240.0f, 290.0f, -300.0f, "down 300, past the top");
-Drag(view, 20.0f, 290.0f, 100.0f, "up 100, touching outside the view at layout (20, 290)");
-Console.WriteLine("first row now at " + view.transform.GetChild(1).position);
+Console.WriteLine("\n4. Drags on the right aligned view (touches at screen pixel (480, 580), layout (240, 290), inside it)");
+Drag(view, 480.0f, 580.0f, 100.0f, "up 100");
+Drag(view, 480.0f, 580.0f, 100.0f, "up 100 more, past the end");
+Console.WriteLine("the last row is now at " + view.transform.GetChild(7).position);
+Drag(view, 480.0f, 580.0f, -300.0f, "down 300, past the top");
+Drag(view, 40.0f, 580.0f, 100.0f, "up 100, touching outside the view at screen pixel (40, 580), layout (20, 290)");
 Scrollview wide = Scene.ScrollView("horizontal", new Vector3(-60.0f, 300.0f, 0.0f), "left");
 wide.Init(600.0f, 100.0f);
 wide.gameObject.SendMessage("Start");
 Console.WriteLine("A horizontal view at (-60, 300), 600 x 100, overhanging the 480 wide screen:");
-Drag(wide, 240.0f, 290.0f, 40.0f, "right 40");
-Drag(wide, 240.0f, 290.0f, 40.0f, "right 40 more, its left edge would show");
+Drag(wide, 480.0f, 580.0f, 40.0f, "right 40");
+Drag(wide, 480.0f, 580.0f, 40.0f, "right 40 more, its left edge would show");
 
 Console.WriteLine("\n5. Slot notification");
 SlotNotificationContainer slot = Scene.SlotNotification();
@@ -88,14 +82,8 @@ void Standings(bool is_dd, string ranking_name, bool are_you_in_it, int your_pos
     Console.WriteLine("Init(" + is_dd + ", \"" + ranking_name + "\", 500, " + are_you_in_it + ", 0, " + your_position + "): " + Scene.Shown(row.gameObject));
 }
 
-void Drag(Scrollview scrollview, float layout_x, float layout_y, float delta, string what) {
-    float scale = Framework.Instance.graphics_manager().camera_scale();
-    bool vertical = scrollview.orientation_ == "vertical";
-    Input.touches = new[] { new Touch { position = new Vector2(layout_x * scale, layout_y * scale), deltaPosition = vertical ? new Vector2(0.0f, delta) : new Vector2(delta, 0.0f), phase = TouchPhase.Moved } };
-    scrollview.gameObject.SendMessage("Update");
-    Input.touches = new Touch[0];
-    Time.time += 0.1f;
-    scrollview.gameObject.SendMessage("Update");
+void Drag(Scrollview scrollview, float screen_x, float screen_y, float delta, string what) {
+    Scene.Drag(scrollview, screen_x, screen_y, delta);
     Console.WriteLine("drag " + what + ": view at " + scrollview.transform.position);
 }
 

@@ -62,6 +62,20 @@ public static class Scene {
         return script;
     }
 
+    // A vertical view at (40, 300), 400 x 200, filled with ranked diagram rows 5 apart, as a screen would fill it.
+    public static Scrollview RankedDiagramView(string align, int rows) {
+        Scrollview view = ScrollView("vertical", new Vector3(40.0f, 300.0f, 0.0f), align);
+        view.Init(400.0f, 200.0f);
+        view.gameObject.SendMessage("Start");
+        view.Reset();
+        for (int i = 1; i <= rows; i++) {
+            RankedDiagramRowPrefab row = Row(align);
+            row.Init(i.ToString(), 10 * i);
+            view.AddItem(row.gameObject);
+        }
+        return view;
+    }
+
     // The slot notification, in the middle of the slot machine it belongs to.
     public static SlotNotificationContainer SlotNotification() {
         GameObject slot_machine = new GameObject("SlotMachine");
@@ -103,6 +117,16 @@ public static class Scene {
             part.AddComponent<tk2dSprite>();
         }
         return part;
+    }
+
+    // A frame with one finger moving by the delta along the view, at a point of the screen in pixels, then a frame with the finger lifted.
+    public static void Drag(Scrollview view, float screen_x, float screen_y, float delta) {
+        Vector2 delta_position = view.orientation_ == "vertical" ? new Vector2(0.0f, delta) : new Vector2(delta, 0.0f);
+        Input.touches = new[] { new Touch { position = new Vector2(screen_x, screen_y), deltaPosition = delta_position, phase = TouchPhase.Moved } };
+        view.gameObject.SendMessage("Update");
+        Input.touches = new Touch[0];
+        Time.time += 0.1f;
+        view.gameObject.SendMessage("Update");
     }
 
     // What a player sees of a prefab: each active part whose renderer is on, with its committed text and colour, its sprite or its size.
