@@ -184,7 +184,7 @@ namespace UnityEngine {
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch {
         public Vector2 position;
