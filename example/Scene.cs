@@ -10,7 +10,7 @@ public static class Scene {
     static readonly string[] icon_names_ = { "IconPP01_HugePunch", "IconPP02_Aaatatata", "IconPP03_GreatBallOfFire", "IconUti01" };
 
     // The framework object on a 960 x 640 screen, its ServerAPI filled as the game's server would answer, woken.
-    public static Framework Load(int player_rank, int boss_rank) {
+    public static void Load(int player_rank, int boss_rank) {
         Screen.width = 960;
         Screen.height = 640;
         GameObject framework = new GameObject("Framework");
@@ -21,7 +21,6 @@ public static class Scene {
         player.PlayerRank = player_rank;
         player.Boss.Rank = boss_rank;
         framework.SendMessage("Awake");
-        return framework.GetComponent<Framework>();
     }
 
     // A prefab whose script links its parts by GameObject fields: a child for each field, named after it.
@@ -125,7 +124,6 @@ public static class Scene {
         Input.touches = new[] { new Touch { position = new Vector2(screen_x, screen_y), deltaPosition = delta_position, phase = TouchPhase.Moved } };
         view.gameObject.SendMessage("Update");
         Input.touches = new Touch[0];
-        Time.time += 0.1f;
         view.gameObject.SendMessage("Update");
     }
 

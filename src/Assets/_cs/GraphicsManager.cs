@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class GraphicsManager : MonoBehaviour {
 
-    public const float layout_width_ = 480.0f;
-    public const float layout_height_ = 320.0f;
+    private const float layout_width_ = 480.0f;
+    private const float layout_height_ = 320.0f;
 
     // Screen pixels per unit of the 480 x 320 layout the prefabs use, fitted into the screen.
     public float camera_scale() {
