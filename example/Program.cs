@@ -32,6 +32,8 @@ foreach (string align in new[] { "left", "center", "right" }) {
 
 Console.WriteLine("\n4. Drags on the right aligned view (touches at screen pixel (480, 580), layout (240, 290), inside it)");
 Drag(view, 480.0f, 580.0f, 100.0f, "up 100");
+Drag(view, 480.0f, 220.0f, -50.0f, "down 50, touching the lower part of the view at screen pixel (480, 220), layout (240, 110)");
+Drag(view, 480.0f, 580.0f, 50.0f, "up 50");
 Drag(view, 480.0f, 580.0f, 100.0f, "up 100 more, past the end");
 Console.WriteLine("the last row is now at " + view.transform.GetChild(7).position);
 Drag(view, 480.0f, 580.0f, -300.0f, "down 300, past the top");

@@ -92,6 +92,9 @@ public class JobTests {
 
         Assert.Equal(new Vector3(40.0f, 400.0f, 0.0f), view.transform.position);
         Assert.Equal(380.0f, view.transform.GetChild(0).position.y);
+
+        Scene.Drag(view, 480.0f, 220.0f, -50.0f);
+        Assert.Equal(350.0f, view.transform.position.y);
     }
 
     [Fact]

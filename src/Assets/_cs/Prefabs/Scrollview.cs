@@ -116,10 +116,10 @@ public class Scrollview : MonoBehaviour {
         if (Input.touchCount == 1) {
             Touch touch = Input.touches[0];
 
-            if (touch.position.x / Framework.Instance.graphics_manager().camera_scale() > transform.position.x) {
-                if (touch.position.x / Framework.Instance.graphics_manager().camera_scale() < transform.position.x + width_) {
-                    if (touch.position.y / Framework.Instance.graphics_manager().camera_scale() < transform.position.y) {
-                        if (touch.position.y / Framework.Instance.graphics_manager().camera_scale() > transform.position.y - height_) {
+            if (touch.position.x / Framework.Instance.graphics_manager().camera_scale() > start_x_) {
+                if (touch.position.x / Framework.Instance.graphics_manager().camera_scale() < start_x_ + width_) {
+                    if (touch.position.y / Framework.Instance.graphics_manager().camera_scale() < start_y_) {
+                        if (touch.position.y / Framework.Instance.graphics_manager().camera_scale() > start_y_ - height_) {
                             if (touch.phase == TouchPhase.Moved) {
                                 selected = -1;
 
