@@ -131,8 +131,8 @@ public class SquareItemButtonPrefab : MonoBehaviour {
         is_selected_ = true;
 
         if (category_ == "power_punch") {
-            ((MeshRenderer)transform.Find("SelectedSprite").GetComponent<MeshRenderer>()).enabled = true;
-            ((MeshRenderer)transform.Find("CheckMarkSprite").GetComponent<MeshRenderer>()).enabled = false;
+            transform.Find("SelectedSprite").GetComponent<MeshRenderer>().enabled = true;
+            transform.Find("CheckMarkSprite").GetComponent<MeshRenderer>().enabled = false;
             transform.Find("EquippedButtonSprite").GetComponent<Renderer>().enabled = false;
 
         } else if (category_ == "utility") {
@@ -145,8 +145,8 @@ public class SquareItemButtonPrefab : MonoBehaviour {
         is_selected_ = false;
 
         if (category_ == "power_punch") {
-            ((MeshRenderer)transform.Find("SelectedSprite").GetComponent<MeshRenderer>()).enabled = false;
-            ((MeshRenderer)transform.Find("CheckMarkSprite").GetComponent<MeshRenderer>()).enabled = false;
+            transform.Find("SelectedSprite").GetComponent<MeshRenderer>().enabled = false;
+            transform.Find("CheckMarkSprite").GetComponent<MeshRenderer>().enabled = false;
         }
         else if (category_ == "utility") {
             transform.Find("UtilitySelectedSprite").GetComponent<Renderer>().enabled = false;
