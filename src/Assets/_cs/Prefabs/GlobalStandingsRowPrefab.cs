@@ -130,10 +130,10 @@ public class GlobalStandingsRowPrefab : MonoBehaviour {
             }
             
 
-            string new_ranking_text_mesh_text = "POS: " + your_position.ToString();
+            string new_player_position_text = "POS: " + your_position.ToString();
 
             if (your_position == -1) {
-                new_ranking_text_mesh_text = "100+";
+                new_player_position_text = "100+";
             }
 
             if (!is_dd) {
@@ -142,20 +142,20 @@ public class GlobalStandingsRowPrefab : MonoBehaviour {
             }
             
             your_player_position_text_mesh_.GetComponent<Renderer>().enabled = true;
-            your_player_position_text_mesh_.GetComponent<tk2dTextMesh>().text = new_ranking_text_mesh_text;
+            your_player_position_text_mesh_.GetComponent<tk2dTextMesh>().text = new_player_position_text;
             your_player_position_text_mesh_.GetComponent<tk2dTextMesh>().Commit();
 
             your_ranking_text_mesh_.GetComponent<Renderer>().enabled = true;
 
-            string players_num = string.Empty;
+            string your_ranking_text = string.Empty;
             if (is_dd) {
-                players_num = Framework.Instance.InstanceComponent<ServerAPI>().GetPlayer().PlayerRank.ToString();
+                your_ranking_text = Framework.Instance.InstanceComponent<ServerAPI>().GetPlayer().PlayerRank.ToString();
             }
             else {
-                players_num = Framework.Instance.InstanceComponent<ServerAPI>().GetPlayer().Boss.Rank.ToString();
+                your_ranking_text = Framework.Instance.InstanceComponent<ServerAPI>().GetPlayer().Boss.Rank.ToString();
             }
 
-            your_ranking_text_mesh_.GetComponent<tk2dTextMesh>().text = players_num;
+            your_ranking_text_mesh_.GetComponent<tk2dTextMesh>().text = your_ranking_text;
             your_ranking_text_mesh_.GetComponent<tk2dTextMesh>().Commit();
             
         }
