@@ -1,25 +1,25 @@
 // The example: Unity's part (the scene, the prefabs, the engine's messages, touches and frames) around the game's scripts,
-// running every job of them and printing what a player would see.
+// running what each of them does and printing what a player would see.
 using System;
 using UnityEngine;
 
 Scene.Load(7, 12);
 Console.WriteLine("The server's player: rank 7, boss rank 12; screen 960 x 640, camera scale " + Framework.Instance.graphics_manager().camera_scale());
 
-Console.WriteLine("\n1. Global standings rows");
+Console.WriteLine("\nGlobal standings rows");
 Standings(true, "DAILY DUEL", true, 1);
 Standings(false, "BOSS RUSH", true, 3);
 Standings(true, "WEEKLY DUEL", true, -1);
 Standings(false, "BOSS RUSH II", false, 0);
 
-Console.WriteLine("\n2. Ranked diagram rows");
+Console.WriteLine("\nRanked diagram rows");
 foreach ((string pos, int quantity) in new[] { ("1", 240), ("2", 75) }) {
     RankedDiagramRowPrefab row = Scene.Prefab<RankedDiagramRowPrefab>("RankedDiagramRow");
     row.Init(pos, quantity);
     Console.WriteLine("Init(\"" + pos + "\", " + quantity + "): " + Scene.Shown(row.gameObject) + "; quantity at " + row.quantity_text_.transform.position);
 }
 
-Console.WriteLine("\n3. Scroll views at (40, 300), 400 x 200, with eight 185 x 40 rows 5 apart");
+Console.WriteLine("\nScroll views at (40, 300), 400 x 200, with eight 185 x 40 rows 5 apart");
 Scrollview view = null;
 foreach (string align in new[] { "left", "center", "right" }) {
     view = Scene.RankedDiagramView(align, 8);
@@ -30,7 +30,7 @@ foreach (string align in new[] { "left", "center", "right" }) {
     Console.WriteLine(align + " aligned, rows at" + rows);
 }
 
-Console.WriteLine("\n4. Drags on the right aligned view (touches at screen pixel (480, 580), layout (240, 290), inside it)");
+Console.WriteLine("\nDrags on the right aligned view (touches at screen pixel (480, 580), layout (240, 290), inside it)");
 Drag(view, 480.0f, 580.0f, 100.0f, "up 100");
 Drag(view, 480.0f, 220.0f, -50.0f, "down 50, touching the lower part of the view at screen pixel (480, 220), layout (240, 110)");
 Drag(view, 480.0f, 580.0f, 50.0f, "up 50");
@@ -45,7 +45,7 @@ Console.WriteLine("A horizontal view at (-60, 300), 600 x 100, overhanging the 4
 Drag(wide, 480.0f, 580.0f, 40.0f, "right 40");
 Drag(wide, 480.0f, 580.0f, 40.0f, "right 40 more, its left edge would show");
 
-Console.WriteLine("\n5. Slot notification");
+Console.WriteLine("\nSlot notification");
 SlotNotificationContainer slot = Scene.SlotNotification();
 for (int n = 1; n <= 2; n++) {
     slot.SetSoundNumber(n);
@@ -55,7 +55,7 @@ for (int n = 1; n <= 2; n++) {
     Console.WriteLine("SetSoundNumber(" + n + "), PlaySound(): playing " + source.isPlaying + " \"" + source.clip.name + "\" at " + source.transform.position + " under " + slot_machine.gameObject.name + ", volume " + source.volume + ", pitch " + source.pitch + ", loop " + source.loop);
 }
 
-Console.WriteLine("\n6. Square item buttons");
+Console.WriteLine("\nSquare item buttons");
 Messenger.AddListener<string, bool>("SquareItemSelected", (key, locked) => Console.WriteLine("   the shop hears SquareItemSelected(" + key + ", " + locked + ")"));
 SquareItemButtonPrefab great_ball = Button("power_punch", "great_ball_of_fire", false, false);
 SquareItemButtonPrefab aaatatata = Button("power_punch", "aaatatata", false, false);
@@ -64,7 +64,7 @@ SquareItemButtonPrefab great_ball_locked = Button("power_punch", "great_ball_of_
 Button("utility", "shield", true, false);
 SquareItemButtonPrefab shield = Button("utility", "shield", false, false);
 
-Console.WriteLine("\n7. Pressing and buying");
+Console.WriteLine("\nPressing and buying");
 Console.WriteLine("The buy popup broadcasts PopUpWindowBuyItem(great_ball_of_fire):");
 Messenger.Broadcast<string>("PopUpWindowBuyItem", "great_ball_of_fire");
 Print("unlocked", great_ball);

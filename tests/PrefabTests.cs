@@ -5,9 +5,9 @@ using Xunit;
 // The scripts share Framework.Instance, Input and the Messenger, as in one Unity scene: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class PrefabTests {
 
-    public JobTests() {
+    public PrefabTests() {
         Scene.Load(7, 12);
     }
 
@@ -19,7 +19,7 @@ public class JobTests {
         return button.transform.Find(part).GetComponent<Renderer>().enabled;
     }
 
-    // Job 1 and its branches: DD or boss, in the ranking or not, "100+".
+    // The global standings row: DD or boss, in the ranking or not, "100+".
 
     [Fact]
     public void StandingsRowOfDdRankingYouAreFirstIn() {
@@ -58,7 +58,7 @@ public class JobTests {
         Assert.False(Shows(row.your_player_position_text_mesh_) || Shows(row.your_ranking_text_mesh_) || Shows(row.your_th_sprite_));
     }
 
-    // Job 2.
+    // The ranked diagram row.
 
     [Fact]
     public void RankedDiagramRowSizesBarAndPlacesQuantity() {
@@ -71,7 +71,7 @@ public class JobTests {
         Assert.Equal(180.0f, row.quantity_text_.transform.position.x);
     }
 
-    // Jobs 3 and 4: layout, then drags, their clamping and touches outside.
+    // The scroll view: layout, then drags, their clamping and touches outside.
 
     [Theory]
     [InlineData("left", 132.5f)]
@@ -121,7 +121,7 @@ public class JobTests {
         Assert.Equal(-20.0f, view.transform.position.x);
     }
 
-    // Job 5 and the audio manager's unknown clip.
+    // The slot notification and the audio manager's unknown clip.
 
     [Fact]
     public void SlotNotificationPlaysNumberedSoundAtItsParent() {
@@ -145,7 +145,7 @@ public class JobTests {
         Assert.Equal(1, slot.transform.parent.childCount);
     }
 
-    // Jobs 6 and 7: the square item button shown, pressed and bought.
+    // The square item button shown, pressed and bought.
 
     static SquareItemButtonPrefab Button(string category, string key, bool is_locked, bool is_selected) {
         SquareItemButtonPrefab button = Scene.SquareItemButton();
